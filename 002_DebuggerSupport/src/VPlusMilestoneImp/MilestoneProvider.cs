@@ -6,25 +6,9 @@ using System.Timers;
 using System.Net;
 using VideoPlusInterface;
 using VideoOS.Platform;
-using VideoOS.Platform.SDK.Proxy.Status;
-using VideoOS.Platform.SDK.Proxy.Status2;
-using VideoOS.Platform.SDK.Proxy.Alarm;
 using VideoOS.Platform.Login;
-using VideoOS.Platform.Client;
-using VideoOS.Platform.SDK.Export.PSIA;
-using VideoOS.Platform.Export;
 using VideoOS.Platform.Messaging;
-using VideoOS.Platform.SDK.Export;
-using VideoOS.Platform.SDK.Proxy.Archiving;
-using VideoOS.Platform.SDK.Proxy.Config;
-using VideoOS.Platform.Util;
-using VideoOS.Platform.SDK.Proxy.Analytics;
-using VideoOS.Platform.Config;
 using VideoOS.Platform.SDK.Config;
-using VideoOS.Platform.SDK.Proxy.LPR;
-using VideoOS.Platform.Collections;
-using VideoOS.Platform.SDK.Proxy.Evidence;
-using VideoOS.Platform.SDK.Proxy.EvidenceLocking;
 using System.Reflection;
 
 
