@@ -1,0 +1,65 @@
+using System;
+using System.IO;
+using System.Linq;
+using VideoPlusInterface;
+using VPlusMilestoneImp;
+using Xunit;
+
+namespace MilestoneService.Tests
+{
+    public class ProviderTests : IDisposable
+    {
+        const string FrontDoor = "00000000-0000-0000-0000-000000000001", Parking = "00000000-0000-0000-0000-000000000002",
+            Shared = "00000000-0000-0000-0000-000000000003", Yard = "00000000-0000-0000-0000-000000000004";
+        readonly MilestoneProvider provider = new MilestoneProvider();
+
+        public ProviderTests()
+        {
+            Environment.SetEnvironmentVariable("VIDEOOS_SITE", Path.Combine(ServiceTests.Bin, "site.xml"));
+            provider.Initialize();
+            Assert.True(provider.Login("c1", "recorder1", "admin", "secret", "local", "Basic"));
+            Assert.True(provider.Login("c2", "recorder2:8080", "operator", "pw2", "local", "negotiate"));
+            provider.FetchCamerasFromServer("c1");
+            provider.FetchCamerasFromServer("c2");
+        }
+
+        public void Dispose()
+        {
+            provider.Logout("c1");
+            provider.Logout("c2");
+        }
+
+        [Fact]
+        public void Cameras_are_listed_through_folders_and_a_shared_camera_stays_with_the_first_connection()
+        {
+            Assert.Equal(new[] { FrontDoor, Parking, Shared }, provider.ConnectionCameraNames["c1"].Keys);
+            Assert.Equal(new[] { Yard }, provider.ConnectionCameraNames["c2"].Keys);
+            Assert.Equal("Shared", provider.GetCameraName(Shared));
+            Assert.Equal("", provider.GetCameraName("unknown"));
+        }
+
+        [Fact]
+        public void Logout_forgets_the_connection_and_fails_for_an_unknown_one()
+        {
+            Assert.True(provider.Logout("c1"));
+
+            Assert.False(provider.ConnectionCameraNames.ContainsKey("c1"));
+            Assert.Equal("", provider.GetCameraName(FrontDoor));
+            Assert.Equal("Yard", provider.GetCameraName(Yard));
+            Assert.False(provider.Logout("c1"));
+            Assert.True(provider.Login("c1", "recorder1", "admin", "secret", "local", "basic"));
+        }
+
+        [Fact]
+        public void Presets_and_microphones_belong_to_their_camera()
+        {
+            Assert.True(provider.HasPresets(FrontDoor));
+            Assert.Equal(new[] { "Home", "Gate" }, provider.GetCameraPresets(FrontDoor).Values);
+            Assert.Equal(new Guid("00000000-0000-0000-0000-000000000102"), provider.GetPresetFQID(FrontDoor, "00000000-0000-0000-0000-000000000102").ObjectId);
+            Assert.Null(provider.GetPresetFQID(FrontDoor, "unknown"));
+            Assert.False(provider.HasPresets(Parking));
+            Assert.True(provider.HasMicrophone(FrontDoor));
+            Assert.False(provider.HasMicrophone(Parking));
+        }
+    }
+}
