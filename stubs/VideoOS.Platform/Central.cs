@@ -1,5 +1,5 @@
 // Stand-in for the video management system's client SDK (VideoOS.Platform.SDK.Proxy.Central): the
-// server's status feed.
+// server's status feed. Site.ReportDeviceStatus plays the server reporting that a device changed.
 using System;
 using System.Collections.Generic;
 using VideoOS.Platform.SDK.Config;
@@ -8,6 +8,15 @@ namespace VideoOS.Platform.SDK.Proxy.Central
 {
     public class Central
     {
+        readonly Uri serverUri;
+        SiteServer server;
+
+        /// <summary>The feed of the logged-in server at this URI.</summary>
+        public Central(Uri serverUri)
+        {
+            this.serverUri = serverUri;
+        }
+
         public enum DeviceType { VideoInChannel }
         public enum DeviceStatus { UnitOK, CameraFault, CameraNotResponding, MotionDetected }
 
@@ -42,12 +51,36 @@ namespace VideoOS.Platform.SDK.Proxy.Central
         public ConnectStates ConnectionState { get; private set; }
         public List<CentralDevice> Devices { get; private set; } = new List<CentralDevice>();
 
+        /// <summary>Connects to the server when it is logged in; otherwise the feed stays closed.</summary>
         public void Open()
         {
+            if (Site.LoggedIn.TryGetValue(serverUri, out server))
+            {
+                server.Feeds.Add(this);
+                Devices = server.Devices;
+                SetState(ConnectStates.Open);
+            }
         }
 
         public void Close()
         {
+            if (server != null)
+                server.Feeds.Remove(this);
+            server = null;
+            SetState(ConnectStates.Closed);
+        }
+
+        void SetState(ConnectStates state)
+        {
+            ConnectionState = state;
+            if (ConnectionStateChanged != null)
+                ConnectionStateChanged(this, new ConnectionStateChangedEventArgs { ConnectionState = state });
+        }
+
+        internal void Report(CentralDevice device)
+        {
+            if (DeviceEvent != null)
+                DeviceEvent(this, new DeviceEventArgs { Device = device, Status = device.DeviceStatus, Time = DateTime.Now });
         }
     }
 }

@@ -66,6 +66,7 @@ namespace VideoOS.Platform
 
         public void SendMessage(Message message, FQID destination)
         {
+            SDK.Site.Deliver(message.MessageId, destination.ObjectId);
         }
     }
 }

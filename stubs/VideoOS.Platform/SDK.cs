@@ -2,8 +2,10 @@
 // which Site plays from the site file that the environment variable VIDEOOS_SITE names.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Xml.Linq;
+using VideoOS.Platform.SDK.Proxy.Central;
 
 namespace VideoOS.Platform.SDK
 {
@@ -57,7 +59,8 @@ namespace VideoOS.Platform.SDK
     /// The server's part. A site file reads
     /// &lt;site&gt;&lt;server host user password&gt;&lt;folder name&gt;&lt;camera id name status&gt;&lt;preset id name/&gt;&lt;microphone id name/&gt;&lt;/camera&gt;&lt;/folder&gt;&lt;/server&gt;&lt;/site&gt;,
     /// folders nesting and cameras standing in a server or a folder. A camera's presets become its
-    /// children and its microphones its related items.
+    /// children and its microphones its related items. A camera's status is a Central.DeviceStatus,
+    /// UnitOK when left out.
     /// </summary>
     public static class Site
     {
@@ -82,8 +85,33 @@ namespace VideoOS.Platform.SDK
                     User = (string)server.Attribute("user"),
                     Password = (string)server.Attribute("password"),
                     Item = ToItem(server, new ServerId { Id = Guid.NewGuid() }),
+                    Devices = server.Descendants("camera").Select(camera => new Central.CentralDevice
+                    {
+                        guid = new Guid(camera.Attribute("id").Value).ToString(),
+                        Name = (string)camera.Attribute("name"),
+                        DeviceType = Central.DeviceType.VideoInChannel,
+                        DeviceStatus = (Central.DeviceStatus)Enum.Parse(typeof(Central.DeviceStatus), (string)camera.Attribute("status") ?? "UnitOK"),
+                    }).ToList(),
                 };
             }
+        }
+
+        /// <summary>The server at this host reports that one of its cameras changed to this status:
+        /// every open status feed of that server raises DeviceEvent.</summary>
+        public static void ReportDeviceStatus(string host, string cameraId, Central.DeviceStatus status)
+        {
+            SiteServer server = Servers[host];
+            Central.CentralDevice device = server.Devices.First(d => d.guid == cameraId);
+            device.DeviceStatus = status;
+            foreach (Central feed in server.Feeds.ToList())
+                feed.Report(device);
+        }
+
+        /// <summary>Carries a command to the camera on the logged-in server that has it.</summary>
+        internal static void Deliver(string messageId, Guid cameraId)
+        {
+            foreach (SiteServer server in LoggedIn.Values.Distinct().Where(s => s.Devices.Any(d => d.guid == cameraId.ToString())))
+                Console.WriteLine("{0}: {1} to camera {2}", server.Item.Name, messageId, cameraId);
         }
 
         static Item ToItem(XElement element, ServerId serverId)
@@ -111,5 +139,7 @@ namespace VideoOS.Platform.SDK
         public string User;
         public string Password;
         public Item Item;
+        public List<Central.CentralDevice> Devices;
+        public readonly List<Central> Feeds = new List<Central>();
     }
 }

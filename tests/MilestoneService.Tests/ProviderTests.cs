@@ -1,7 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
-using System.Linq;
-using VideoPlusInterface;
+using Site = VideoOS.Platform.SDK.Site;
+using VideoOS.Platform.SDK.Proxy.Central;
 using VPlusMilestoneImp;
 using Xunit;
 
@@ -60,6 +61,70 @@ namespace MilestoneService.Tests
             Assert.False(provider.HasPresets(Parking));
             Assert.True(provider.HasMicrophone(FrontDoor));
             Assert.False(provider.HasMicrophone(Parking));
+        }
+
+        bool Linked(string cameraID)
+        {
+            bool record = true, linked = false;
+            provider.GetCameraStatus(cameraID, ref record, ref linked);
+            Assert.False(record);
+            return linked;
+        }
+
+        [Fact]
+        public void Status_is_seeded_at_login_and_follows_the_server_while_someone_listens()
+        {
+            Assert.True(Linked(FrontDoor));
+            Assert.False(Linked(Parking));
+            Assert.False(Linked("unknown"));
+
+            Site.ReportDeviceStatus("recorder1", FrontDoor, Central.DeviceStatus.CameraNotResponding);
+            Assert.True(Linked(FrontDoor));
+
+            List<string> events = new List<string>();
+            provider.CameraEvent += (sender, time, cameraID, status) => events.Add(cameraID + " " + status);
+            Site.ReportDeviceStatus("recorder1", FrontDoor, Central.DeviceStatus.CameraNotResponding);
+            Assert.False(Linked(FrontDoor));
+            Site.ReportDeviceStatus("recorder1", FrontDoor, Central.DeviceStatus.UnitOK);
+            Assert.True(Linked(FrontDoor));
+            Site.ReportDeviceStatus("recorder1", Parking, Central.DeviceStatus.MotionDetected);
+            Assert.True(Linked(Parking));
+
+            Assert.Equal(new[] { FrontDoor + " SIGNAL STOP", FrontDoor + " SIGNAL START" }, events);
+        }
+
+        [Fact]
+        public void Recording_commands_reach_the_camera_and_an_unknown_camera_throws()
+        {
+            StringWriter output = new StringWriter();
+            TextWriter console = Console.Out;
+            Console.SetOut(output);
+            try
+            {
+                provider.StartRecording(Yard);
+                provider.StopRecording(FrontDoor);
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+
+            Assert.Equal("recorder2: Control.StartRecordingCommand to camera " + Yard + Environment.NewLine +
+                "recorder1: Control.StopRecordingCommand to camera " + FrontDoor + Environment.NewLine, output.ToString());
+            Assert.Throws<KeyNotFoundException>(() => provider.StartRecording("unknown"));
+        }
+
+        [Fact]
+        public void Panels_are_given_for_known_cameras_and_closed_with_their_connection()
+        {
+            MileStonePL frontDoor = (MileStonePL)provider.GenerateVideoPanel(FrontDoor);
+            MileStonePL yard = (MileStonePL)provider.GenerateVideoPanel(Yard);
+            Assert.Null(provider.GenerateVideoPanel("unknown"));
+
+            provider.Logout("c1");
+
+            Assert.True(frontDoor.IsDisposed);
+            Assert.False(yard.IsDisposed);
         }
     }
 }

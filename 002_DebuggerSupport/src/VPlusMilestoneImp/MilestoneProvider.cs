@@ -137,8 +137,8 @@ namespace VPlusMilestoneImp
                             status = false;
                         else
                             status = true;
-                        // Add throws if the same device guid is seen twice.
-                        camerasStatus.Add(CD.guid.ToString(), new CameraStatus(CD.guid.ToString(), false, status));
+                        // A device that an earlier connection has seen too is seeded again.
+                        camerasStatus[CD.guid.ToString()] = new CameraStatus(CD.guid.ToString(), false, status);
                         sD += CD.Name;
                         log.Debug(sD);
                     }
@@ -275,6 +275,8 @@ namespace VPlusMilestoneImp
                     // Add throws if this host is already logged in; the exception is caught and
                     // Login returns false.
                     NVRUniqueID.Add(GetOnlyIP(IPAddress), connectionID);
+                    _central = new VideoOS.Platform.SDK.Proxy.Central.Central(myURI);
+                    InitCentral();
                 }
             }
             catch (Exception )
