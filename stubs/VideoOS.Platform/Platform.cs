@@ -53,7 +53,7 @@ namespace VideoOS.Platform
     {
         public static readonly Configuration Instance = new Configuration();
 
-        /// <summary>The logged-in servers, each with its folders and items of the given kind.</summary>
+        /// <summary>The logged-in servers, with the site's folders and cameras (the camera hierarchy) under them.</summary>
         public List<Item> GetItemsByKind(Guid kind, ItemHierarchy hierarchy)
         {
             return SDK.Site.LoggedIn.Values.Select(server => server.Item).ToList();
