@@ -26,15 +26,18 @@ namespace VideoOS.Platform.SDK
         }
 
         /// <summary>Logs an added URI in when its host is in the site and its Basic or Negotiate
-        /// credential matches that server's user and password; anything else leaves it logged out.</summary>
+        /// credential matches that server's user and password (a Negotiate one also the server's
+        /// domain, where the site gives one); anything else leaves it logged out.</summary>
         public static void Login(Uri uri, bool flag)
         {
             CredentialCache credentials;
             SiteServer server;
             if (added.TryGetValue(uri, out credentials) && Site.Servers.TryGetValue(uri.Host, out server))
             {
-                NetworkCredential credential = credentials.GetCredential(uri, "Basic") ?? credentials.GetCredential(uri, "Negotiate");
-                if (credential != null && credential.UserName == server.User && credential.Password == server.Password)
+                NetworkCredential basic = credentials.GetCredential(uri, "Basic");
+                NetworkCredential credential = basic ?? credentials.GetCredential(uri, "Negotiate");
+                if (credential != null && credential.UserName == server.User && credential.Password == server.Password
+                    && (basic != null || server.Domain == null || credential.Domain == server.Domain))
                     Site.LoggedIn[uri] = server;
             }
         }
@@ -57,7 +60,7 @@ namespace VideoOS.Platform.SDK
 
     /// <summary>
     /// The server's part. A site file reads
-    /// &lt;site&gt;&lt;server host user password&gt;&lt;folder name&gt;&lt;camera id name status&gt;&lt;preset id name/&gt;&lt;microphone id name/&gt;&lt;/camera&gt;&lt;/folder&gt;&lt;/server&gt;&lt;/site&gt;,
+    /// &lt;site&gt;&lt;server host user password [domain]&gt;&lt;folder name&gt;&lt;camera id name status&gt;&lt;preset id name/&gt;&lt;microphone id name/&gt;&lt;/camera&gt;&lt;/folder&gt;&lt;/server&gt;&lt;/site&gt;,
     /// folders nesting and cameras standing in a server or a folder. A camera's presets become its
     /// children and its microphones its related items. A camera's status is a Central.DeviceStatus,
     /// UnitOK when left out.
@@ -84,6 +87,7 @@ namespace VideoOS.Platform.SDK
                 {
                     User = (string)server.Attribute("user"),
                     Password = (string)server.Attribute("password"),
+                    Domain = (string)server.Attribute("domain"),
                     Item = ToItem(server, new ServerId { Id = Guid.NewGuid() }),
                     Devices = server.Descendants("camera").Select(camera => new Central.CentralDevice
                     {
@@ -138,6 +142,7 @@ namespace VideoOS.Platform.SDK
     {
         public string User;
         public string Password;
+        public string Domain;
         public Item Item;
         public List<Central.CentralDevice> Devices;
         public readonly List<Central> Feeds = new List<Central>();

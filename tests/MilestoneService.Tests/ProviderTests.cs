@@ -40,14 +40,30 @@ namespace MilestoneService.Tests
         }
 
         [Fact]
-        public void Logout_forgets_the_connection_and_fails_for_an_unknown_one()
+        public void Logout_forgets_only_its_connection_and_fails_for_an_unknown_one()
         {
             Assert.True(provider.Logout("c1"));
 
             Assert.False(provider.ConnectionCameraNames.ContainsKey("c1"));
             Assert.Equal("", provider.GetCameraName(FrontDoor));
             Assert.Equal("Yard", provider.GetCameraName(Yard));
+            Assert.True(provider.HasPresets(Yard));
+            Assert.True(Linked(Yard));
+            List<string> events = new List<string>();
+            provider.CameraEvent += (sender, time, cameraID, status) => events.Add(cameraID + " " + status);
+            Site.ReportDeviceStatus("recorder2", Yard, Central.DeviceStatus.CameraNotResponding);
+            Assert.Equal(new[] { Yard + " SIGNAL STOP" }, events);
             Assert.False(provider.Logout("c1"));
+        }
+
+        [Fact]
+        public void A_failed_login_can_be_retried_and_a_connection_logs_out_before_its_cameras_are_fetched()
+        {
+            Assert.True(provider.Logout("c1"));
+
+            Assert.False(provider.Login("c1", "recorder1", "admin", "wrong", "local", "basic"));
+            Assert.True(provider.Login("c1", "recorder1", "admin", "secret", "local", "basic"));
+            Assert.True(provider.Logout("c1"));
             Assert.True(provider.Login("c1", "recorder1", "admin", "secret", "local", "basic"));
         }
 

@@ -56,6 +56,7 @@ namespace VPlusMilestoneImp
         private Dictionary<string, KeyValuePair<string, FQID>> myCameraPresets;
 
         VideoOS.Platform.SDK.Proxy.Central.Central _central;
+        Dictionary<string, VideoOS.Platform.SDK.Proxy.Central.Central> centrals = new Dictionary<string, VideoOS.Platform.SDK.Proxy.Central.Central>();
 
 
         /// <summary>
@@ -251,7 +252,7 @@ namespace VPlusMilestoneImp
             else
             {
                 NetworkCredential myNetworkCredential = new NetworkCredential(User, Password, Domain);
-                myCache = VideoOS.Platform.Login.Util.BuildCredentialCache(myURI, User, Password, "Negotiate");
+                myCache.Add(myURI, "Negotiate", myNetworkCredential);
                 VideoOS.Platform.SDK.Environment.AddServer(myURI, myCache,false);
             }
             // Add throws for a connectionID already in use, which Login reports as false.
@@ -276,7 +277,13 @@ namespace VPlusMilestoneImp
                     // Login returns false.
                     NVRUniqueID.Add(GetOnlyIP(IPAddress), connectionID);
                     _central = new VideoOS.Platform.SDK.Proxy.Central.Central(myURI);
+                    centrals[connectionID] = _central;
                     InitCentral();
+                }
+                else
+                {
+                    VideoOS.Platform.SDK.Environment.RemoveServer(myURI);
+                    NVRUris.Remove(connectionID);
                 }
             }
             catch (Exception )
@@ -318,21 +325,24 @@ namespace VPlusMilestoneImp
             bool result;
             try
             {
+                centrals.TryGetValue(connectionID, out _central);
+                centrals.Remove(connectionID);
                 if (_central != null)
                 {
+                    // The statuses that this connection's feed seeded go with it.
+                    foreach (VideoOS.Platform.SDK.Proxy.Central.Central.CentralDevice CD in _central.Devices)
+                        camerasStatus.Remove(CD.guid.ToString());
                     _central.Close();
                     _central = null;
                 }
-                camerasStatus.Clear();
-                // Throws KeyNotFoundException when cameras were never fetched for this connection,
-                // which makes Logout return false.
+                // A connection whose cameras were never fetched has none to forget.
+                if (ConnectionCameraNames.ContainsKey(connectionID))
                 foreach(KeyValuePair<string, string> kp in ConnectionCameraNames[connectionID])
                 {
                     allCameras.Remove(kp.Key);
+                    CameraPresets.Remove(kp.Key);
+                    microphoneID.Remove(kp.Key);
                 }
-                // Presets of every connection are cleared here, not only this one's.
-                if(CameraPresets!=null)
-                CameraPresets.Clear();
                 // Panels are collected first and removed afterwards because a Dictionary cannot
                 // change while being enumerated.
                 List<IVideoPanel> toRemove = new List<IVideoPanel>();
