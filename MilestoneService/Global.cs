@@ -5,7 +5,7 @@ namespace MilestoneService
 {
     class Global
     {
-        public static System.Collections.Hashtable param = new Hashtable();
+        public static Hashtable param = new Hashtable();
         public static string commandline = "";
 
         public static void ParseCommandLine(string type)
@@ -35,7 +35,7 @@ namespace MilestoneService
         public static string GetParam(string strParam)
         {
             // Switches are split on '/', so a value cannot contain '/'.
-            string[] pieces = commandline.Split("/".ToCharArray());
+            string[] pieces = commandline.Split('/');
             foreach (string p in pieces)
                 if (p.StartsWith(strParam))
                 {
@@ -54,7 +54,7 @@ namespace MilestoneService
                         return (strParam == "password") ? "" : "true";
                     }
                     
-                    return strvalue.Trim(); ;
+                    return strvalue;
                 }
             // Null means the switch is absent, which Main treats as a missing parameter.
             return null;

@@ -18,8 +18,8 @@ namespace MilestoneService
             string IPAddress, User, Password,ListCameras, Domain, Provider, Authentication, connectionid;
             // Every listed switch must be present; a switch given with no value still counts, as
             // it reads as "true" (or "" for password).
-            string[] strings = { "ip", "user", "password", "ListCameras", "domain", "provider", "authentication", "connectionid" };
-            foreach (string str in strings)
+            string[] switches = { "ip", "user", "password", "ListCameras", "domain", "provider", "authentication", "connectionid" };
+            foreach (string str in switches)
             {
                 if (Global.param[str] == null)
                 {
@@ -44,8 +44,7 @@ namespace MilestoneService
                 Authentication = Global.param["authentication"].ToString();
             }
 
-            INVRProvider ivp;
-            ivp = null;
+            INVRProvider ivp = null;
 
             // The DLL name is built from the upper-cased provider, e.g. "/provider abc" loads
             // "VPlusABCImp.dll".
@@ -86,7 +85,6 @@ namespace MilestoneService
             ivp.FetchCamerasFromServer(connectionid);
 
             System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
-            doc = new System.Xml.XmlDocument();
 
 
             // The output shape is <data><Camera ID Name><Preset ID Name/>…</Camera>…</data>.
@@ -97,10 +95,9 @@ namespace MilestoneService
             doc.AppendChild(data);
 
             // Keys are camera ids and values are display names.
-            Dictionary<string, string> dic = ivp.ConnectionCameraNames[connectionid];
+            Dictionary<string, string> cameraNames = ivp.ConnectionCameraNames[connectionid];
 
-            int cameraIndex = 0;
-            foreach (string id in dic.Keys)
+            foreach (string id in cameraNames.Keys)
             {
 
                 System.Xml.XmlElement camera = doc.CreateElement("", "Camera", "");
@@ -108,31 +105,27 @@ namespace MilestoneService
                 cameraAttr.Value = id;
                 camera.SetAttributeNode(cameraAttr);
                 cameraAttr = doc.CreateAttribute("Name");
-                cameraAttr.Value = dic[id];
+                cameraAttr.Value = cameraNames[id];
                 camera.SetAttributeNode(cameraAttr);
 
                 // Cameras without presets are still written, only with no Preset children.
                 if (ivp.HasPresets(id))
                 {
-                    Dictionary<String, String> listDic = ivp.GetCameraPresets(id);
-                    foreach (KeyValuePair<String, String> kvp in listDic)
+                    Dictionary<String, String> presets = ivp.GetCameraPresets(id);
+                    foreach (KeyValuePair<String, String> kvp in presets)
                     {
-                        string presetid = kvp.Key;
-                        string presetname = kvp.Value;
-                        
                         System.Xml.XmlElement preset = doc.CreateElement("", "Preset", "");
                         System.Xml.XmlAttribute presetAttr = doc.CreateAttribute("ID");
-                        presetAttr.Value = presetid;
+                        presetAttr.Value = kvp.Key;
                         preset.SetAttributeNode(presetAttr);
                         presetAttr = doc.CreateAttribute("Name");
-                        presetAttr.Value = presetname;
+                        presetAttr.Value = kvp.Value;
                         preset.SetAttributeNode(presetAttr);
                         camera.AppendChild(preset);
 
                     }                    
                 }
                 data.AppendChild(camera);
-                cameraIndex++;
             }
             
             // A save failure is only printed, so the logout below still runs.
@@ -156,21 +149,20 @@ namespace MilestoneService
         /// <summary>
         /// Creates the Provider Instance for the DVR.
         /// </summary>
-        /// <param name="assemblyInfo">provide correct assemblyInfo of the Provider</param>
-        public static INVRProvider CreateProviderInstance(string assemblyInfo)
+        /// <param name="provider">the upper-cased provider name that the DLL name is built from</param>
+        public static INVRProvider CreateProviderInstance(string provider)
         {
             // Any exception while loading or creating the provider becomes null, which the caller
             // reports as a missing DLL.
             try
             {
-                string assemblyFile = AppDomain.CurrentDomain.BaseDirectory;
+                string baseDirectory = AppDomain.CurrentDomain.BaseDirectory;
                 // The DLL is looked for only in the application's base directory.
-                Assembly assembly = Assembly.LoadFrom(assemblyFile+"VPlus" + assemblyInfo + "Imp.dll");
+                Assembly assembly = Assembly.LoadFrom(baseDirectory + "VPlus" + provider + "Imp.dll");
 
-                Type interfaceType = null;
+                Type providerType = null;
                 if (assembly != null)
                 {
-                    Type type = typeof(INVRProvider);
                     // The first type in GetTypes order that implements INVRProvider is used;
                     // Activator needs it to have a public parameterless constructor.
                     foreach (Type t in assembly.GetTypes())
@@ -178,21 +170,21 @@ namespace MilestoneService
                         Type[] ints = t.GetInterfaces();
                         foreach (Type intType in ints)
                         {
-                            if (intType == type)
+                            if (intType == typeof(INVRProvider))
                             {
-                                interfaceType = t;
+                                providerType = t;
                                 break;
                             }
                         }
 
-                        if (interfaceType != null)
+                        if (providerType != null)
                             break;
                     }
 
 
-                    if (interfaceType != null)
+                    if (providerType != null)
                     {
-                        return (INVRProvider)Activator.CreateInstance(interfaceType);
+                        return (INVRProvider)Activator.CreateInstance(providerType);
                     }
                     else
                         return null;
