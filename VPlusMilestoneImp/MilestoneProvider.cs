@@ -85,13 +85,13 @@ namespace VPlusMilestoneImp
         public string GetCameraName(string cameraID)
         {
             string connection="";
-            return GetCameraName1(cameraID, ref connection);
+            return GetCameraName(cameraID, ref connection);
         }
         /// <summary>
         /// Returns the name from the first connection that knows the camera and sets connection to
         /// it; returns "" and leaves connection unchanged if none does.
         /// </summary>
-        private string GetCameraName1(string cameraID, ref string connection)
+        private string GetCameraName(string cameraID, ref string connection)
         {
             foreach (KeyValuePair<string, Dictionary<string, string>> kp in ConnectionCameraNames)
             {
@@ -199,7 +199,6 @@ namespace VPlusMilestoneImp
 
         private void _central_ConnectionStateChanged(object sender, VideoOS.Platform.SDK.Config.ConnectionStateChangedEventArgs e)
         {
-            string s = e.ConnectionState.ToString();
         }
         private void _central_SystemStatusUpdated(object sender, VideoOS.Platform.SDK.Proxy.Central.Central.SystemStatusEventArgs e)
         {
@@ -302,7 +301,6 @@ namespace VPlusMilestoneImp
                 if (myIpAddress.Contains(":"))
                 {
                     int index = myIpAddress.IndexOf(":");
-                    int Length = myIpAddress.Length;
                     myIpAddress = myIpAddress.Substring(0, index);
                     
                 }
@@ -396,15 +394,15 @@ namespace VPlusMilestoneImp
         /// </summary>
         public Dictionary<string, string> FetchCamerasFromServer(string connectionID)
         {
-            List<Item> alllNVRs = VideoOS.Platform.Configuration.Instance.GetItemsByKind(VideoOS.Platform.Kind.Camera, VideoOS.Platform.ItemHierarchy.SystemDefined);
-            string st1 = "Server Count: " + alllNVRs.Count + "\n";
+            List<Item> allNVRs = VideoOS.Platform.Configuration.Instance.GetItemsByKind(VideoOS.Platform.Kind.Camera, VideoOS.Platform.ItemHierarchy.SystemDefined);
+            string st1 = "Server Count: " + allNVRs.Count + "\n";
             log.Debug(st1);
 
             Dictionary<string, string> connectionCameras = null;
-            if (alllNVRs.Count > 0)
+            if (allNVRs.Count > 0)
             {
                 List<Item> outNVRS = new List<Item>();
-                foreach (Item item in alllNVRs)
+                foreach (Item item in allNVRs)
                 {
                     string s1 = "Curent Item " + item.Name + "\n";
                     log.Debug(s1);
@@ -443,7 +441,6 @@ namespace VPlusMilestoneImp
                     FindAllCameras(connectionCameras, items, NVR.FQID.ServerId.Id, connectionID);
                     ConnectionCameraNames.Add(connectionID, connectionCameras);
                     log.Debug("----------------------------------------\n");
-                    int test1 = allCameras.Count;
                     ServerName = NVR.Name;
                 }
             }
@@ -451,16 +448,12 @@ namespace VPlusMilestoneImp
         }
 
         /// <summary>
-        /// CameraName is looked up as a camera object ID; an unknown ID throws
+        /// Returns the camera item for a camera object ID; an unknown ID throws
         /// KeyNotFoundException.
         /// </summary>
-        public Item GetFQID(string CameraName)
+        public Item GetFQID(string cameraID)
         {
-            foreach (KeyValuePair<string, Dictionary<string, string>> kp in ConnectionCameraNames)
-            {
-                Dictionary<string, string> dict = kp.Value;
-            }
-            return allCameras[CameraName];
+            return allCameras[cameraID];
         }
         /// <summary>
         /// Walks the tree depth-first, recursing into folders and recording cameras, microphones
@@ -603,7 +596,7 @@ namespace VPlusMilestoneImp
         public IVideoPanel GenerateVideoPanel(string cameraID)
         {
             string connectionID = "";
-            if (GetCameraName1(cameraID, ref connectionID) != "")
+            if (GetCameraName(cameraID, ref connectionID) != "")
             {
                 IVideoPanel panel = new MileStonePL(this);
                 mPanelList.Add(panel, connectionID);
